@@ -1,0 +1,223 @@
+using System.Text;
+using MonS3API;
+
+/// <summary>
+/// Not safe for concurrent use: every call reuses the same filter and value lists, clearing them
+/// first.
+/// </summary>
+internal sealed class TableSettingStore {
+
+    MonS3APIDataWhatList drL;
+    MonS3APIDataWhereList drSL;
+    MonS3APIDataValueList drS;
+
+    MonS3APIDataBase _KD_Base = null;
+    string _KD_Tablename = null;
+    int _KD_Zwplay = 0;
+
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    /// <param name="AQBase">Database</param>
+    /// <param name="AQTablename">Tablename</param>
+    /// <param name="AQZwplay">Id, 0 = ohne Einschränkung</param>
+    public TableSettingStore(MonS3APIDataBase AQBase, string AQTablename, int AQZwplay) {
+
+        _KD_Base = AQBase;
+        _KD_Tablename = AQTablename;
+        _KD_Zwplay = AQZwplay;
+
+        drL = new MonS3APIDataWhatList();
+        // All columns are selected, so reads are not limited to Configvalue.
+        drL.AddAll();
+
+        drSL = new MonS3APIDataWhereList();
+        drS = new MonS3APIDataValueList();
+    }
+
+    #region Property’s
+
+    public MonS3API.MonS3APIDataBase GetDatabase() {
+        return _KD_Base;
+    }
+
+    public void SetDatabase(MonS3API.MonS3APIDataBase AQBase) {
+        _KD_Base = AQBase;
+    }
+
+    public string GetTableName() {
+        return _KD_Tablename;
+    }
+
+    public void SetTableName(string AQTablename) {
+        _KD_Tablename = AQTablename;
+    }
+
+    public int GetOwnerId() {
+        return _KD_Zwplay;
+    }
+
+    public void SetOwnerId(int AQZwplay) {
+        _KD_Zwplay = AQZwplay;
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Methode Settings aus Tabelle abrufen
+    /// </summary>
+    public string GetString(string AQApplication, string AQConfigitem, string AQDefaultValue) {
+
+        string r = AQDefaultValue;
+
+        drSL.Clear();
+        drSL.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
+        drSL.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
+
+        // Owner id 0 means no owner filter, so the lookup spans all owners.
+        if (GetOwnerId() != 0) {
+            drSL.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+        }
+
+        MonS3APIDataSelectResult result = GetDatabase().GetRows(GetTableName(), drL, drSL, null, 0, -1);
+
+        // When several rows match (e.g. owner id 0 adds no Zwplay filter, so rows of every owner
+        // qualify), only the first returned row is read; the order comes from GetRows with no sort
+        // given.
+        if (result.Count > 0) {
+            result.Next();
+            r = result.GetColByName("Configvalue").AsString;
+        } else {
+            r = AQDefaultValue;
+        }
+
+        return r;
+
+    }
+
+    /// <summary>
+    /// FKT. Wert als Int aus Tabelle lesen
+    /// </summary>
+    public int GetInt(string AQApplication, string AQConfigitem, int AQDefaultValue) {
+
+        int r = AQDefaultValue;
+
+        try {
+            string configvalue = this.GetString(AQApplication, AQConfigitem, string.Empty);
+            if (!string.IsNullOrEmpty(configvalue))
+                int.TryParse(configvalue, out r);
+        } catch {
+            r = AQDefaultValue;
+        }
+
+        return r;
+    }
+
+    /// <summary>
+    /// FKT. Wert als Bool aus Tabelle lesen
+    /// </summary>
+    public bool GetBool(string AQApplication, string AQConfigitem, bool AQDefaultValue) {
+
+        bool r = AQDefaultValue;
+
+        try {
+            string configvalue = this.GetString(AQApplication, AQConfigitem, string.Empty);
+            if (!string.IsNullOrEmpty(configvalue))
+                r = configvalue != "0";
+        } catch {
+            r = AQDefaultValue;
+        }
+
+        return r;
+    }
+
+    /// <summary>
+    /// FKT. Wert als decimal aus Tabelle lesen
+    /// </summary>
+    public decimal GetDecimal(string AQApplication, string AQConfigitem, decimal AQDefaultValue) {
+
+        decimal r = AQDefaultValue;
+
+        try {
+            string configvalue = this.GetString(AQApplication, AQConfigitem, string.Empty);
+            if (!string.IsNullOrEmpty(configvalue))
+                decimal.TryParse(configvalue, out r);
+        } catch {
+            r = AQDefaultValue;
+        }
+
+        return r;
+
+    }
+
+    /// <summary>
+    /// FKT. Wert in Tabelle anlegen oder ändern
+    /// </summary>
+    public bool SetString(string AQApplication, string AQConfigitem, string AQConfigvalue) {
+
+        bool r = false;
+
+        try {
+            drSL.Clear();
+
+            drSL.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
+            drSL.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
+
+            if (GetOwnerId() != 0) {
+                drSL.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+            }
+
+            bool exists = GetDatabase().GetRowExists(GetTableName(), drSL);
+
+            if (exists) {
+                drS.Clear();
+                drS.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
+                // Success here means at least one row changed; with owner id 0 every owner's row
+                // for this application and item is overwritten.
+                r = GetDatabase().UpdateRows(GetTableName(), drS, drSL) > 0;
+            } else {
+                drS.Clear();
+                drS.AddValue("Application", MonS3APIValue.CreateString(AQApplication));
+                drS.AddValue("Configitem", MonS3APIValue.CreateString(AQConfigitem));
+                drS.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
+
+                // With owner id 0 the new row gets no Zwplay value, so it takes whatever the table
+                // gives that column.
+                if (GetOwnerId() != 0) {
+                    drS.AddValue("Zwplay", MonS3APIValue.CreateInt(GetOwnerId()));
+                }
+
+                // AddRow's result is not checked; reaching this line counts as success unless it
+                // throws.
+                GetDatabase().AddRow(GetTableName(), drS);
+                    r = true;
+            }
+        } catch {
+        }
+
+        return r;
+
+    }
+
+    /// <summary>
+    /// FKT. Wert als Int in Tabelle anlegen oder ändern
+    /// </summary>
+    public bool SetInt(string AQApplication, string AQConfigitem, int AQConfigvalue) {
+        return this.SetString(AQApplication, AQConfigitem, AQConfigvalue.ToString());
+    }
+
+    /// <summary>
+    /// FKT. Wert als Bool in Tabelle anlegen oder ändern
+    /// </summary>
+    public bool SetBool(string AQApplication, string AQConfigitem, bool AQConfigvalue) {
+        return this.SetString(AQApplication, AQConfigitem, AQConfigvalue ? "1" : "0");
+    }
+
+    /// <summary>
+    /// FKT. Wert als decimal in Tabelle anlegen oder ändern
+    /// </summary>
+    public bool SetDecimal(string AQApplication, string AQConfigitem, decimal AQConfigvalue) {
+        return this.SetString(AQApplication, AQConfigitem, AQConfigvalue.ToString());
+    }
+
+}
