@@ -4,8 +4,6 @@ using lcs3view;
 using MonS3API;
 using System.Data;
 using System.Collections.Generic;
-using FastReport;
-using lcdgv;
 
 /// <summary>
 /// Helpers over the accounting data interface that default a missing filter to an empty list and a
