@@ -14,7 +14,8 @@ public class FormsTests
 	[Fact]
 	public void StopLinkSetsTheHostsStopRequest()
 	{
-		HostWindow host = new HostWindow(new IniFile(System.IO.Path.Combine(Sample.CopyAgenda(), "test.ini")), Sample.CopyAgenda());
+		string folder = Sample.CopyAgenda();
+		HostWindow host = new HostWindow(new IniFile(System.IO.Path.Combine(folder, "test.ini")), folder);
 		StatusForm status = new StatusForm(host);
 		LinkLabel link = StopLink(status);
 		Sample.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
