@@ -28,8 +28,11 @@ internal sealed class IniFile
 		string text = ReadString(section, key, string.Empty);
 		if(text != string.Empty)
 		{
-			// A present but unparsable value makes TryParse set result to 0, not the default.
-			int.TryParse(text, out result);
+			// A present but unparsable value gives the default.
+			if(!int.TryParse(text, out result))
+			{
+				result = defaultValue;
+			}
 		}
 		return result;
 	}
@@ -50,9 +53,12 @@ internal sealed class IniFile
 		string text = ReadString(section, key, string.Empty);
 		if(text != string.Empty)
 		{
-			// As with ReadInt, an unparsable value yields 0 rather than the default; parsing and
+			// As with ReadInt, an unparsable value gives the default; parsing and
 			// ToString use the current culture.
-			decimal.TryParse(text, out result);
+			if(!decimal.TryParse(text, out result))
+			{
+				result = defaultValue;
+			}
 		}
 		return result;
 	}

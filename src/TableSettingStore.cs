@@ -105,7 +105,7 @@ internal sealed class TableSettingStore {
         try {
             string configvalue = this.GetString(AQApplication, AQConfigitem, string.Empty);
             if (!string.IsNullOrEmpty(configvalue))
-                int.TryParse(configvalue, out r);
+                if (!int.TryParse(configvalue, out r)) r = AQDefaultValue;
         } catch {
             r = AQDefaultValue;
         }
@@ -141,7 +141,7 @@ internal sealed class TableSettingStore {
         try {
             string configvalue = this.GetString(AQApplication, AQConfigitem, string.Empty);
             if (!string.IsNullOrEmpty(configvalue))
-                decimal.TryParse(configvalue, out r);
+                if (!decimal.TryParse(configvalue, out r)) r = AQDefaultValue;
         } catch {
             r = AQDefaultValue;
         }

@@ -15,6 +15,8 @@ public class IniFileTests
 		ini.WriteBool("Data", "Off", false);
 		ini.WriteDecimal("Other", "Amount", 12.5m);
 		ini.WriteString("Data", "Name", "second");
+		Assert.Equal(3, ini.ReadInt("Data", "Name", 3));
+		Assert.Equal(2.5m, ini.ReadDecimal("Data", "Name", 2.5m));
 		Assert.Equal("second", ini.ReadString("Data", "Name", "none"));
 		Assert.Equal(42, ini.ReadInt("Data", "Count", 0));
 		Assert.True(ini.ReadBool("Data", "On", false));

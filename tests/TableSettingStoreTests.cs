@@ -34,6 +34,9 @@ public class TableSettingStoreTests
 		Assert.False(store.GetBool("app", "Off", true));
 		Assert.Equal(12.5m, store.GetDecimal("app", "Amount", 0));
 		Assert.Equal(3, store.GetInt("other", "Count", 3));
+		store.SetString("app", "Bad", "x");
+		Assert.Equal(3, store.GetInt("app", "Bad", 3));
+		Assert.Equal(2.5m, store.GetDecimal("app", "Bad", 2.5m));
 	}
 
 	[Fact]
