@@ -7,32 +7,32 @@ using MonS3API;
 /// </summary>
 internal sealed class TableSettingStore {
 
-    MonS3APIDataWhatList drL;
-    MonS3APIDataWhereList drSL;
-    MonS3APIDataValueList drS;
+    MonS3APIDataWhatList whatList;
+    MonS3APIDataWhereList whereList;
+    MonS3APIDataValueList valueList;
 
     MonS3APIDataBase _KD_Base = null;
     string _KD_Tablename = null;
-    int _KD_Zwplay = 0;
+    int _KD_OwnerId = 0;
 
     /// <summary>
     /// Constructor
     /// </summary>
     /// <param name="AQBase">Database</param>
     /// <param name="AQTablename">Tablename</param>
-    /// <param name="AQZwplay">Id, 0 = ohne Einschränkung</param>
-    public TableSettingStore(MonS3APIDataBase AQBase, string AQTablename, int AQZwplay) {
+    /// <param name="AQOwnerId">Id, 0 = ohne Einschränkung</param>
+    public TableSettingStore(MonS3APIDataBase AQBase, string AQTablename, int AQOwnerId) {
 
         _KD_Base = AQBase;
         _KD_Tablename = AQTablename;
-        _KD_Zwplay = AQZwplay;
+        _KD_OwnerId = AQOwnerId;
 
-        drL = new MonS3APIDataWhatList();
+        whatList = new MonS3APIDataWhatList();
         // All columns are selected, so reads are not limited to Configvalue.
-        drL.AddAll();
+        whatList.AddAll();
 
-        drSL = new MonS3APIDataWhereList();
-        drS = new MonS3APIDataValueList();
+        whereList = new MonS3APIDataWhereList();
+        valueList = new MonS3APIDataValueList();
     }
 
     #region Property’s
@@ -54,11 +54,11 @@ internal sealed class TableSettingStore {
     }
 
     public int GetOwnerId() {
-        return _KD_Zwplay;
+        return _KD_OwnerId;
     }
 
-    public void SetOwnerId(int AQZwplay) {
-        _KD_Zwplay = AQZwplay;
+    public void SetOwnerId(int AQOwnerId) {
+        _KD_OwnerId = AQOwnerId;
     }
 
     #endregion
@@ -70,16 +70,16 @@ internal sealed class TableSettingStore {
 
         string r = AQDefaultValue;
 
-        drSL.Clear();
-        drSL.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
-        drSL.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
+        whereList.Clear();
+        whereList.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
+        whereList.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
 
         // Owner id 0 means no owner filter, so the lookup spans all owners.
         if (GetOwnerId() != 0) {
-            drSL.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+            whereList.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
         }
 
-        MonS3APIDataSelectResult result = GetDatabase().GetRows(GetTableName(), drL, drSL, null, 0, -1);
+        MonS3APIDataSelectResult result = GetDatabase().GetRows(GetTableName(), whatList, whereList, null, 0, -1);
 
         // When several rows match (e.g. owner id 0 adds no Zwplay filter, so rows of every owner
         // qualify), only the first returned row is read; the order comes from GetRows with no sort
@@ -158,38 +158,38 @@ internal sealed class TableSettingStore {
         bool r = false;
 
         try {
-            drSL.Clear();
+            whereList.Clear();
 
-            drSL.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
-            drSL.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
+            whereList.AddWhere("Application", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQApplication));
+            whereList.AddWhere("Configitem", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(AQConfigitem));
 
             if (GetOwnerId() != 0) {
-                drSL.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+                whereList.AddWhere("Zwplay", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
             }
 
-            bool exists = GetDatabase().GetRowExists(GetTableName(), drSL);
+            bool exists = GetDatabase().GetRowExists(GetTableName(), whereList);
 
             if (exists) {
-                drS.Clear();
-                drS.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
+                valueList.Clear();
+                valueList.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
                 // Success here means at least one row changed; with owner id 0 every owner's row
                 // for this application and item is overwritten.
-                r = GetDatabase().UpdateRows(GetTableName(), drS, drSL) > 0;
+                r = GetDatabase().UpdateRows(GetTableName(), valueList, whereList) > 0;
             } else {
-                drS.Clear();
-                drS.AddValue("Application", MonS3APIValue.CreateString(AQApplication));
-                drS.AddValue("Configitem", MonS3APIValue.CreateString(AQConfigitem));
-                drS.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
+                valueList.Clear();
+                valueList.AddValue("Application", MonS3APIValue.CreateString(AQApplication));
+                valueList.AddValue("Configitem", MonS3APIValue.CreateString(AQConfigitem));
+                valueList.AddValue("Configvalue", MonS3APIValue.CreateString(AQConfigvalue));
 
                 // With owner id 0 the new row gets no Zwplay value, so it takes whatever the table
                 // gives that column.
                 if (GetOwnerId() != 0) {
-                    drS.AddValue("Zwplay", MonS3APIValue.CreateInt(GetOwnerId()));
+                    valueList.AddValue("Zwplay", MonS3APIValue.CreateInt(GetOwnerId()));
                 }
 
                 // AddRow's result is not checked; reaching this line counts as success unless it
                 // throws.
-                GetDatabase().AddRow(GetTableName(), drS);
+                GetDatabase().AddRow(GetTableName(), valueList);
                     r = true;
             }
         } catch {
