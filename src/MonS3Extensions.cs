@@ -208,11 +208,10 @@ static class MonS3Extensions
     /// </summary>
     public static MonS3APIYear FindYearByExtension(MonS3API.MonS3APIDataAgenda agenda, string extension)
     {
-        MonS3APIYear year,found=null;
+        MonS3APIYear found=null;
         
-        foreach(MonS3APIYear item in agenda.GetYearList())
+        foreach(MonS3APIYear year in agenda.GetYearList())
         {
-            year=item;
             if(year.Ext.ToLower()==extension.ToLower())
             {
             found=year;
@@ -227,11 +226,10 @@ static class MonS3Extensions
     /// </summary>
     public static MonS3APIYear FindYearByNumber(MonS3API.MonS3APIDataAgenda agenda, int number)
     {
-        MonS3APIYear year,found=null;
+        MonS3APIYear found=null;
         
-        foreach(MonS3APIYear item in agenda.GetYearList())
+        foreach(MonS3APIYear year in agenda.GetYearList())
         {
-            year=item;
             if(year.Year==number)
             {
             found=year;
@@ -248,15 +246,11 @@ static class MonS3Extensions
     public static List<MonS3APIYear> FilterYears(MonS3API.MonS3APIDataAgenda agenda, bool onlyFromDate, DateTime date)
     {
         
-        MonS3APIYear year;
-        
         List<MonS3APIYear> years=new List<MonS3APIYear>();
         bool include;
         
-        foreach(MonS3APIYear item in agenda.GetYearList())
+        foreach(MonS3APIYear year in agenda.GetYearList())
         {
-            year=item;
-            
             include=true;
             if(onlyFromDate)
             {
