@@ -13,14 +13,12 @@ internal sealed class IniFile
 	}
 	public string ReadString(string section, string key, string defaultValue)
 	{
-		string result = defaultValue;
 		// 32767 characters is the largest buffer passed; a longer value comes back cut to fit.
 		StringBuilder buffer = new StringBuilder(32767);
 		// When the key or section is absent, the API copies the given default into the buffer, so
 		// the result is the default.
 		GetPrivateProfileString(section, key, defaultValue, buffer, 32767, filePath);
-		result = buffer.ToString();
-		return result;
+		return buffer.ToString();
 	}
 	public int ReadInt(string section, string key, int defaultValue)
 	{
