@@ -197,7 +197,7 @@ public sealed class ToggleIndicator : UserControl
 		offPictureBox.MouseLeave += new EventHandler(OnOffPictureMouseLeave);
 		offPictureBox.Click += new EventHandler(OnOffPictureClick);
 		offPictureBox.MouseEnter += new EventHandler(OnOffPictureMouseEnter);
-		base.AutoScaleDimensions = new System.Drawing.SizeF((float) 6.0, (float) 13.0);
+		base.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 		base.AutoScaleMode = AutoScaleMode.Font;
 		BackColor = System.Drawing.SystemColors.Control;
 		Controls.Add(textLabel);
