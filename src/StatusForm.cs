@@ -65,7 +65,7 @@ sealed class StatusForm : Form
 		this.stopLink.TabStop=true;
 		this.stopLink.Text="Megszakítás";
 		this.stopLink.Visible=false;
-		this.stopLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabel1_LinkClicked);
+		this.stopLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.stopLink_LinkClicked);
 		// 
 		// Label1
 		// 
@@ -92,7 +92,7 @@ sealed class StatusForm : Form
 		this.ShowInTaskbar=false;
 		this.StartPosition=System.Windows.Forms.FormStartPosition.CenterScreen;
 		this.Text="WatingBox";
-		this.Shown += new System.EventHandler(this.WatingBox_Shown);
+		this.Shown += new System.EventHandler(this.StatusForm_Shown);
 		this.statusPanel.ResumeLayout(false);
 		this.statusPanel.PerformLayout();
 		this.ResumeLayout(false);
@@ -108,7 +108,7 @@ sealed class StatusForm : Form
     /// <summary>
     /// Only raises the host's stop request; the running work must check it and end on its own.
     /// </summary>
-    private void LinkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+    private void stopLink_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
     {
         GetHost().SetStopAction(true);
     }
@@ -117,7 +117,7 @@ sealed class StatusForm : Form
     /// The panel and link are made visible only once the form is shown, with the link following the
     /// value set beforehand through SetLinkVisible.
     /// </summary>
-    private void WatingBox_Shown(object sender, EventArgs e)
+    private void StatusForm_Shown(object sender, EventArgs e)
     {
         statusPanel.Visible=true;
         this.stopLink.Visible=GetLinkVisible();
